@@ -172,7 +172,7 @@ namespace Lornerio.Framework.Base
                     }
                     else
                     {
-                        text = text.Substring(length + 1);
+                        text = text.Substring(length);
                     }
                 }
             }

@@ -55,7 +55,7 @@ namespace Lornerio.Framework.GeoMapping
         public bool LocationNullOrEmpty()
         {
             bool nullempty = true;
-            nullempty = (_latitude > 0) && (_longitude > 0) ? false : true;
+            nullempty = (_latitude == 0) && (_longitude == 0);
             return nullempty;
         }
     }
