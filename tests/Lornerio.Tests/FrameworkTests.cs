@@ -33,6 +33,13 @@ namespace Lornerio.Tests
             navpad.GetNextTextField(ref text, ref separator);
             Assert.Equal("0:kl", separator + ":" + text);
             Assert.True(navpad.EOS);
+
+            navpad.Text = "line one\nline two";
+            navpad.ResetTextPointer();
+            navpad.GetNextTextField(ref text, ref separator);
+            navpad.ResetTextPointer();
+            navpad.GetNextTextField(ref text, ref separator);
+            Assert.Equal("2:line one", separator + ":" + text);
         }
 
         [Fact]

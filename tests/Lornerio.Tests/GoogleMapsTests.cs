@@ -1,5 +1,7 @@
 using System;
+using System.Globalization;
 using System.IO;
+using System.Threading;
 
 using Lornerio.Framework.GeoMapping;
 using Lornerio.Framework.GeoMapping.Engine.Google;
@@ -9,11 +11,21 @@ namespace Lornerio.Tests
 {
     public class GoogleMapsTests
     {
+        // Written under a culture with a decimal comma: the page's coordinates must not depend on it.
         private static string WritePage(Map map, GoogleMaps engine)
         {
-            using (StreamReader reader = new StreamReader(new MappingManagement(map, engine).GetMappingStream()))
+            CultureInfo culture = Thread.CurrentThread.CurrentCulture;
+            Thread.CurrentThread.CurrentCulture = new CultureInfo("de-DE");
+            try
             {
-                return reader.ReadToEnd();
+                using (StreamReader reader = new StreamReader(new MappingManagement(map, engine).GetMappingStream()))
+                {
+                    return reader.ReadToEnd();
+                }
+            }
+            finally
+            {
+                Thread.CurrentThread.CurrentCulture = culture;
             }
         }
 
@@ -69,7 +81,7 @@ namespace Lornerio.Tests
         }
 
         [Fact]
-        public void MarkedTwiceKeepsOneSelfMarker()
+        public void MarkedKeepsOneSelfMarkerUntilUnmarked()
         {
             Map map = new Map();
             map.Marked = true;
@@ -77,6 +89,9 @@ namespace Lornerio.Tests
 
             Assert.Single(map.Entities);
             Assert.Contains("SetGeoLocationMarker(Markerself);", WritePage(map, new GoogleMaps()));
+
+            map.Marked = false;
+            Assert.Empty(map.Entities);
         }
 
         [Fact]

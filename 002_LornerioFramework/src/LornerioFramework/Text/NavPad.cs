@@ -346,6 +346,7 @@ namespace Lornerio.Framework
         public void ResetTextPointer()
         {
             _textpointer = 0;
+            _prevseperator = 0;
         }
 
         public void GetNextTextField(ref string ReturnText, ref int ReturnSeperator)

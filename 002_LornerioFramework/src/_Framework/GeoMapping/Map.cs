@@ -55,7 +55,10 @@ namespace Lornerio.Framework.GeoMapping
             {
                 _entities.RemoveAt(indexfind);
             }
-            _entities.Add(entitymap);
+            if (_marked)
+            {
+                _entities.Add(entitymap);
+            }
         }
 
         protected override void CreateComponents()

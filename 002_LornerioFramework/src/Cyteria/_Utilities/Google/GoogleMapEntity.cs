@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using System.Text;
 
 namespace Lornerio.Framework.GeoMapping.Engine.Google
@@ -100,7 +101,7 @@ namespace Lornerio.Framework.GeoMapping.Engine.Google
             {
                 if (!_entity.LocationNullOrEmpty())
                 {
-                    htmldoc.AppendLine("			position: new google.maps.LatLng(" + _entity.Latitude.ToString("G") + ","+ _entity.Longitude.ToString("G") +"),");
+                    htmldoc.AppendLine("			position: new google.maps.LatLng(" + _entity.Latitude.ToString("G", CultureInfo.InvariantCulture) + ","+ _entity.Longitude.ToString("G", CultureInfo.InvariantCulture) +"),");
                 }
                 else
                 {

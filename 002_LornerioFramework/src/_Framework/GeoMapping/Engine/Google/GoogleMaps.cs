@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.Linq;
 using System.Text;
 using System.IO;
@@ -73,7 +74,7 @@ namespace Lornerio.Framework.GeoMapping.Engine.Google
             {
                 if (!_map.LocationNullOrEmpty())
                 {
-                    htmldoc.AppendLine("			latLng = new google.maps.LatLng(" + _map.Latitude.ToString("G") + "," + _map.Longitude.ToString("G") + ");");
+                    htmldoc.AppendLine("			latLng = new google.maps.LatLng(" + _map.Latitude.ToString("G", CultureInfo.InvariantCulture) + "," + _map.Longitude.ToString("G", CultureInfo.InvariantCulture) + ");");
                 }
                 else
                 {

@@ -25,6 +25,32 @@ namespace Lornerio.Framework {
 
     #region Protected Methods
 
+    // Modifiers take the lock registered with WPF, so a binding never enumerates a collection half changed.
+    protected override void InsertItem(int index, T item) {
+      lock (_syncLock)
+        base.InsertItem(index, item);
+    }
+
+    protected override void RemoveItem(int index) {
+      lock (_syncLock)
+        base.RemoveItem(index);
+    }
+
+    protected override void SetItem(int index, T item) {
+      lock (_syncLock)
+        base.SetItem(index, item);
+    }
+
+    protected override void MoveItem(int oldIndex, int newIndex) {
+      lock (_syncLock)
+        base.MoveItem(oldIndex, newIndex);
+    }
+
+    protected override void ClearItems() {
+      lock (_syncLock)
+        base.ClearItems();
+    }
+
     protected override void OnCollectionChanged(NotifyCollectionChangedEventArgs e) {
       using (BlockReentrancy()) {
         NotifyCollectionChangedEventHandler collectionChanged = CollectionChanged;
