@@ -54,9 +54,7 @@ namespace Lornerio.Framework.GeoMapping
 
         public bool LocationNullOrEmpty()
         {
-            bool nullempty = true;
-            nullempty = (_latitude == 0) && (_longitude == 0);
-            return nullempty;
+            return (_latitude == 0) && (_longitude == 0);
         }
     }
 

@@ -236,7 +236,7 @@ namespace Lornerio.Framework
         {
             int tmppos;
             Char delimiter = '\n';
-            bool retval = false; ;
+            bool retval = false;
 
             tmppos = this._text.IndexOf(delimiter, this._textpointer);
 
@@ -322,9 +322,6 @@ namespace Lornerio.Framework
 
         private bool SetTextPointerToFieldLength()
         {
-            bool retval = false;
-
-            retval = true;                      
             if (this.Count - this._prevtextpointer > this._textfieldlength)            
             {
                 this._textpointer += this._textfieldlength;    
@@ -334,8 +331,7 @@ namespace Lornerio.Framework
                this._textpointer = this.Count;
             }
 
-
-            return retval;
+            return true;
         }
 
         public void AppendText(string Text)

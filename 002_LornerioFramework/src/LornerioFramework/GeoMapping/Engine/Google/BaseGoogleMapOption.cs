@@ -28,9 +28,7 @@ namespace Lornerio.Framework.GeoMapping.Engine.Google
 
         public string RenderOption()
         {
-            string result = string.Empty;
-            result = _name + ": " + GetValueString();
-            return result;
+            return _name + ": " + GetValueString();
         }
     }
 }
